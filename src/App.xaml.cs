@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace HanoiTower3D
+{
+    public partial class App : Application
+    {
+    }
+}
