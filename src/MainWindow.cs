@@ -824,6 +824,7 @@ namespace HanoiTower3D
                 Music1(1);
             if (e.Key.Equals(Key.S))
                 Sounds1(1);
+            if (e.Key == Key.H) Hint1();
         }
 
         void Readdef()
@@ -1070,6 +1071,7 @@ namespace HanoiTower3D
         void ShowSolutionWindow()
         {
             Makestates2();
+            lbx2.Items.Clear();
             for (int i = 0; i < states2.Count; i++)
             {
                 lbx2.Items.Add(states2[i] + "Step: " + i.ToString());
