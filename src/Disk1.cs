@@ -17,6 +17,9 @@ namespace HanoiTower3D
         public void SetBorderColor(Brush b1)
         {
             borderColor = b1;
+            ell1.Stroke = b1;
+            ((Polygon)gr1.Children[1]).Stroke = b1;
+            ((Label)gr1.Children[2]).Foreground = b1;
         }
 
         public Disk1(double width, string label, Brush brush1)
