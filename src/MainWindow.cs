@@ -74,7 +74,7 @@ namespace HanoiTower3D
         int nmistake;
         int idate = 1;
         double xm, ym, dx1, dy1;
-        Disk1 lbmoving;
+        Disk1 diskmoving;
 
         public MainWindow()
         {
@@ -330,13 +330,13 @@ namespace HanoiTower3D
             if (nmistake > 9)
             {
                 Play1("success.wav");
-                MessageBoxResult kmr = MessageBox.Show
+                MessageBoxResult mbr1 = MessageBox.Show
                     ("Congratulations\nScore: " + sc1.ToString()
                     + "\nDo you want to continue?", "Game Over",
                     MessageBoxButton.YesNo);
                 mp1.Stop();
                 Newgame(1);
-                if (kmr == MessageBoxResult.No) Exit1();
+                if (mbr1 == MessageBoxResult.No) Exit1();
             }
         }
 
@@ -530,13 +530,13 @@ namespace HanoiTower3D
             if (nmistake > 9)
             {
                 Play1("success.wav");
-                MessageBoxResult kmr = MessageBox.Show
+                MessageBoxResult mbr1 = MessageBox.Show
                     ("Congratulations\nScore: " + sc1.ToString()
                     + "\nDo you want to continue?", "Game Over",
                     MessageBoxButton.YesNo);
                 mp1.Stop();
                 Newgame(1);
-                if (kmr == MessageBoxResult.No) Exit1();
+                if (mbr1 == MessageBoxResult.No) Exit1();
             }
             int n1;
             n1 = NGreen(list8old);
@@ -603,18 +603,18 @@ namespace HanoiTower3D
             if (icvbase == 2) stgoal = "\n" + stgoal + "\n";
             if (icvbase == 3) stgoal = "\n\n" + stgoal;
             stgoal += "\n";
-            string kmr=stgoal;
-            while (kmr != stinit)
+            string st1=stgoal;
+            while (st1 != stinit)
             {
-                int n1 = FindIndex(kmr, states);
+                int n1 = FindIndex(st1, states);
                 if (n1 < 0)
                 {
-                    MessageBox.Show("Not found " + kmr
+                    MessageBox.Show("Not found " + st1
                         + "\nin states list");
                     return;
                 }
-                states2.Add(kmr);
-                kmr = states[par1[n1]];
+                states2.Add(st1);
+                st1 = states[par1[n1]];
             }
             states2.Add(stinit);
             states2.Reverse();
@@ -777,7 +777,7 @@ namespace HanoiTower3D
             {
                 icv3old = Convert.ToInt32(st1.Substring(1, 1));
                 iselect = n1;
-                lbmoving = disk[n1];
+                diskmoving = disk[n1];
             }
             else TranslateDisk();
         }
@@ -809,11 +809,11 @@ namespace HanoiTower3D
         private void Win1_MouseMove(object sender, MouseEventArgs e)
         {
             if (iselect < 0) return;
-            lbmoving.Visibility = Visibility.Visible;
+            diskmoving.Visibility = Visibility.Visible;
             double d0 =e.GetPosition(win1).X;
             double d1 = e.GetPosition(win1).Y;
-            Canvas.SetLeft(lbmoving, d0 - 66 - icv3old * xm / 3 - iselect * 11);
-            Canvas.SetTop(lbmoving, d1 - 100);
+            Canvas.SetLeft(diskmoving, d0 - 66 - icv3old * xm / 3 - iselect * 11);
+            Canvas.SetTop(diskmoving, d1 - 100);
         }
         private void Win1_PreviewKeyDown(object sender, KeyEventArgs e)
         {
@@ -831,23 +831,23 @@ namespace HanoiTower3D
         {
             stinit = "";
             string st1;
-            StreamReader sw1 = new StreamReader("def.txt");
+            StreamReader sr1 = new StreamReader("def.txt");
             try
             {
-                lev = Convert.ToInt32(sw1.ReadLine());
-                ndisk = Convert.ToInt32(sw1.ReadLine());
-                sc1 = Convert.ToInt32(sw1.ReadLine());
-                nmistake = Convert.ToInt32(sw1.ReadLine());
+                lev = Convert.ToInt32(sr1.ReadLine());
+                ndisk = Convert.ToInt32(sr1.ReadLine());
+                sc1 = Convert.ToInt32(sr1.ReadLine());
+                nmistake = Convert.ToInt32(sr1.ReadLine());
                 lbsc1.ToolTip = "9 is Allowable number of mistakes.\n" +
                     "Game over when you make 10 mistakes.\n" +
                     "Number of mistakes = " + nmistake.ToString();
                 lbsc1.Content = "Score: " + sc1.ToString()
                     + " (" + nmistake + "/9)";
-                isounds = Convert.ToInt32(sw1.ReadLine());
-                imusic1 = Convert.ToInt32(sw1.ReadLine());
+                isounds = Convert.ToInt32(sr1.ReadLine());
+                imusic1 = Convert.ToInt32(sr1.ReadLine());
                 for (int i = 0; i < 3; i++)
                 {
-                    st1 = sw1.ReadLine();
+                    st1 = sr1.ReadLine();
                     st1=st1.Trim();
                     string[] st2 = st1.Split(',');
                     list2[i] = new List<int>();
@@ -858,9 +858,9 @@ namespace HanoiTower3D
                     }
                     stinit += st1 + "\n";
                 }
-                sw1.Close();
+                sr1.Close();
             }
-            finally{if (sw1 != null) sw1.Dispose();}
+            finally{if (sr1 != null) sr1.Dispose();}
         }
         void Help1()
         {
@@ -1194,14 +1194,14 @@ namespace HanoiTower3D
                 string st1 = pc1.GetYear(DateTime.Now).ToString();
                 st1 += " " + PersianDayName(pc1.GetDayOfWeek(DateTime.Now).ToString());
                 st1 += "  " + pc1.GetDayOfMonth(DateTime.Now).ToString();
-                st1 += "  " + premn(pc1.GetMonth(DateTime.Now));
+                st1 += "  " + PersianMonthName(pc1.GetMonth(DateTime.Now));
                 lbdate.Content = st1;
             }
             else
                 lbdate.Content = DateTime.Now.ToLongDateString();
         }
 
-        string premn(int m)
+        string PersianMonthName(int m)
         {
             string st1 = "فروردین";
             if (m == 2) st1 = "اردیبهشت";
@@ -1265,32 +1265,32 @@ namespace HanoiTower3D
                 MessageBox.Show("There is no saved score.", "no saved score");
                 return;
             }
-            using (StreamReader sw1 = new StreamReader("scores.txt"))
+            using (StreamReader sr1 = new StreamReader("scores.txt"))
             {
-                while (!sw1.EndOfStream)
+                while (!sr1.EndOfStream)
                 {
-                    for (int i = 0; i < 4; i++) sw1.ReadLine();
+                    for (int i = 0; i < 4; i++) sr1.ReadLine();
                     n++;
                 }
-                sw1.Close();
+                sr1.Close();
             }
             string[] d1 = new string[n];
             string[] t1 = new string[n];
             n = 0;
             List<string> list1 = new List<string>();
             list1.Clear();
-            using (StreamReader sw1 = new StreamReader("scores.txt"))
+            using (StreamReader sr1 = new StreamReader("scores.txt"))
             {
-                while (!sw1.EndOfStream)
+                while (!sr1.EndOfStream)
                 {
-                    d1[n] = sw1.ReadLine();
-                    t1[n] = sw1.ReadLine();
-                    list1.Add(sw1.ReadLine());
-                    sw1.ReadLine();
+                    d1[n] = sr1.ReadLine();
+                    t1[n] = sr1.ReadLine();
+                    list1.Add(sr1.ReadLine());
+                    sr1.ReadLine();
                     n++;
 
                 }
-                sw1.Close();
+                sr1.Close();
             }
             showScoresWindow(d1, t1, list1);
         }
