@@ -278,8 +278,7 @@ namespace HanoiTower3D
 
         int NDisk()
         {
-            int i2 = ndisk + (lev + 5) / ndisk / ndisk;
-            return i2;
+            return ndisk + (lev + 5) / ndisk / ndisk;
         }
         void FillStp1(string st1)
         {
@@ -538,10 +537,8 @@ namespace HanoiTower3D
                 Newgame(1);
                 if (mbr1 == MessageBoxResult.No) Exit1();
             }
-            int n1;
-            n1 = NGreen(list8old);
-            int n2;
-            n2 = NGreen(list8new);
+            int n1 = NGreen(list8old);
+            int n2 = NGreen(list8new);
             if (n2 > n1)
             {
                 Play1("prize.wav");
@@ -703,11 +700,9 @@ namespace HanoiTower3D
                     if (k0 > ii) continue;
                     list1s[i].Remove(k0);
                     list1s[j].Add(k0);
-                    string temp = Listtostr(list1s);
-                    list1.Add(temp);
+                    list1.Add(Listtostr(list1s));
                     list1s[i].Add(k0);
                     list1s[j].Remove(k0);
-                    temp = Listtostr(list1s);
                 }
             }
             return list1;
@@ -722,12 +717,11 @@ namespace HanoiTower3D
 
         static int FindIndex(string st1, List<string> states)
         {
-            int index = -1;
             for (int i = 0; i < states.Count; i++)
             {
                 if (states[i].Equals(st1)) return i;
             }
-            return index;
+            return -1;
         }
 
         void UpdateNmis()
@@ -1278,7 +1272,6 @@ namespace HanoiTower3D
             string[] t1 = new string[n];
             n = 0;
             List<string> list1 = new List<string>();
-            list1.Clear();
             using (StreamReader sr1 = new StreamReader("scores.txt"))
             {
                 while (!sr1.EndOfStream)
@@ -1348,7 +1341,7 @@ namespace HanoiTower3D
                 if (k > 0) lb_sc[0, k].Content = k.ToString();
                 if (k > 0 && k < n)
                 {
-                    string st1 = list1.ToArray()[k-1];
+                    string st1 = list1[k-1];
                     lb_sc[1, k].Content = Convert.ToInt32(
                         st1.Substring(0, st1.IndexOf("D"))).ToString();
                     lb_sc[2, k].Content = 
